@@ -1,10 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Player movement; keys are checked separately, so two held keys move diagonally and the last one
-/// pressed sets the facing.
+/// Player movement and firing; keys are checked separately, so two held keys move diagonally and the
+/// last one pressed sets the facing. Each press of Space fires one shell from posbullet.
 /// </summary>
 public class MOVE : MonoBehaviour {
+	public GameObject bullet;
+	public Transform posbullet;
 	
 	// Use this for initialization
 	void Start () {
@@ -39,6 +41,11 @@ public class MOVE : MonoBehaviour {
 		{
 			transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x,transform.rotation.y,90));
 			transform.position = new Vector2(transform.position.x+0.05f,transform.position.y);		
+		}
+		
+		if(Input.GetKeyDown(KeyCode.Space))
+		{
+			Instantiate(bullet,posbullet.position,posbullet.rotation);
 		}
 		
 		
