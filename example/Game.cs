@@ -26,6 +26,7 @@ public static class Game {
 	public static void Start() {
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
+		Application.quit = false;
 		Engine.build = Build;
 		Engine.Load("menu");
 		Engine.Frame();
