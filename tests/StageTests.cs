@@ -191,8 +191,9 @@ public class StageTests {
 		enemy.Health = 1;
 		Game.Step("25");
 		Assert.Equal(1, sprite.color.g);
-		Vector3 bonus = GameObject.FindWithTag("re").transform.position;
+		Vector3 bonus = GameObject.FindWithTag("re").transform.position, tank = enemy.transform.position;
 		Assert.Contains(enemy.pos, p => System.Math.Abs(p.position.x - bonus.x) + System.Math.Abs(p.position.y - bonus.y) < 0.5f);
+		Assert.True(System.Math.Abs(bonus.x - tank.x) < 2 && System.Math.Abs(bonus.y - tank.y) < 2);
 	}
 
 	[Fact]
