@@ -128,7 +128,7 @@ public static class Game {
 		cpu.Enemy2 = Enemy("ENM2", 2, enemyShell.gameObject, bonus);
 		cpu.ENM1 = level == "lave1" ? 4 : 2;
 		cpu.ENM2 = level == "lave1" ? 2 : 4;
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < cpu.ENM1 + cpu.ENM2; i++)
 			new GameObject("image").tag = "image";
 		cpu.pos1 = Point(null, -5, 5, 0);
 		cpu.pos2 = Point(null, -1.7f, 5, 0);
