@@ -22,7 +22,7 @@ public class CPU : MonoBehaviour {
 	 public bool pos14;
 	
 	 public Animator anim;
-	 bool a;
+	 bool gameOverQueued;
 	 public GameObject planGameOver;
 	
 	 public GameObject TANKP;
@@ -220,12 +220,12 @@ public class CPU : MonoBehaviour {
 			Invoke("next",3);
 		}
 		
-		// Without brackets this reads (base animating and not yet reported) or no tank; with no
-		// tank left it queues gameover every frame.
-		if(anim.enabled == true && a == false || TANK == null)
+		// Without brackets this reads (base animating and gameover not yet queued) or no tank;
+		// with no tank left it queues gameover every frame.
+		if(anim.enabled == true && gameOverQueued == false || TANK == null)
 		{
 			Invoke("gameover",1.5f);
-			a = true;
+			gameOverQueued = true;
 		}
 	}
 	

@@ -21,7 +21,7 @@ public class CPU2 : MonoBehaviour {
 	 public bool pos14;
 	
 	 public Animator anim;
-	 bool a;
+	 bool gameOverQueued;
 	 public GameObject planGameOver;
 	
 	 public GameObject TANKP;
@@ -216,12 +216,12 @@ public class CPU2 : MonoBehaviour {
 			Invoke("next",3);
 		}
 		
-		// Operator precedence makes a missing tank trigger gameover on its own, without the a
-		// guard.
-		if(anim.enabled == true && a == false || TANK == null)
+		// Operator precedence makes a missing tank trigger gameover on its own, without the
+		// gameOverQueued guard.
+		if(anim.enabled == true && gameOverQueued == false || TANK == null)
 		{
 			Invoke("gameover",1.5f);
-			a = true;
+			gameOverQueued = true;
 		}
 	}
 	

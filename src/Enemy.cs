@@ -123,9 +123,9 @@ public class Enemy : MonoBehaviour {
 	{
 		if(Health == 1)
 		{
-			int a = Random.Range(0, 9);
+			int point = Random.Range(0, 9);
 			gameObject.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
-			Instantiate(reward,pos[a].position,pos[a].rotation);
+			Instantiate(reward,pos[point].position,pos[point].rotation);
 		}
 		else
 		{
@@ -138,9 +138,9 @@ public class Enemy : MonoBehaviour {
 	{
 		if(Health == 1)
 		{
-			int a = Random.Range(0, 9);
+			int point = Random.Range(0, 9);
 			gameObject.GetComponent<SpriteRenderer>().color = new Color(1,1,1,1);
-			Instantiate(reward,pos[a].position,pos[a].rotation);
+			Instantiate(reward,pos[point].position,pos[point].rotation);
 		}
 		else
 		{
