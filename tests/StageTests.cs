@@ -19,10 +19,6 @@ public class StageTests {
 		return Object.FindObjectsOfType<T>()[0];
 	}
 
-	static int Count(string tag) {
-		return GameObject.FindGameObjectsWithTag(tag).Length;
-	}
-
 	/// <summary>
 	/// No enemy alive and none to come.
 	/// </summary>
@@ -60,7 +56,7 @@ public class StageTests {
 		cpu.ENM1 = 0;
 		cpu.ENM2 = 6;
 		Game.Step("1");
-		Assert.Equal(4, Count("ENM2"));
+		Assert.Equal(4, GameObject.FindGameObjectsWithTag("ENM2").Length);
 	}
 
 	[Fact]
